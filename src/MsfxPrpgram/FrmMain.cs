@@ -229,9 +229,9 @@ namespace MsfxPrpgram
                                             continue;
                                         }
 
-                                        // Only the first returned code (fromUserId) is written
-                                        // into the bill below. Both codes are saved for the unit
-                                        // by UpdateMchk.
+                                        // The second returned code (tofromerid, the refentid) is
+                                        // written into the bill below. Both codes are saved for
+                                        // the unit by UpdateMchk.
                                         bool isSuc = server.GetWlEntId(dwmch, ref fromUserId, ref tofromerid, out msg);
                                         if (!isSuc)
                                         {
@@ -247,8 +247,8 @@ namespace MsfxPrpgram
                                         // the in-memory row.
                                         if (dr["BillType"].ToString().Contains("出库"))
 
-                                            dr["ToUserId"] = fromUserId;
-                                        else dr["FromUserId"] = fromUserId;
+                                            dr["ToUserId"] = tofromerid;
+                                        else dr["FromUserId"] = tofromerid;
 
                                     }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace MsfxPrpgram
 {
@@ -27,6 +29,21 @@ namespace MsfxPrpgram
             {
                 return "未知的状态标识";
             }
+        }
+    }
+
+    static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            // This must run before any window is created. Run then blocks until FrmMain closes.
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new FrmMain());
         }
     }
 }

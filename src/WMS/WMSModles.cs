@@ -208,7 +208,7 @@ namespace WMS
                     throw new Exception("dtvConvert:无效的数据");
                 }
                 dtNew.Columns.Clear();
-                dtNew.BeginInit();
+                ((System.ComponentModel.ISupportInitialize)dtNew).BeginInit();
                 // The IN list holds the stripped names, so columns "code《80" and "name" produce in
                 // ('code','name').
                 string sql = "select fdname,chnname from fldlist(nolock) where fdname in (";
@@ -271,7 +271,7 @@ namespace WMS
                 // This removes the blank new-row line at the bottom of the grid.
                 dtNew.AllowUserToAddRows = false;//必须保留编辑空
                  
-                dtNew.EndInit();
+                ((System.ComponentModel.ISupportInitialize)dtNew).EndInit();
             }
             catch(Exception ex)
             {

@@ -203,11 +203,7 @@ GO
 CREATE PROCEDURE dbo.LJT_NORRIREX_Auto
     @type nvarchar(20),
     @djbh nvarchar(25) = NULL,
-    @djbs nvarchar(10) = NULL,
-    @spid nvarchar(20) = NULL,
-    @dwbh nvarchar(20) = NULL,
-    @entid nvarchar(30) = NULL,
-    @refentid nvarchar(30) = NULL
+    @djbs nvarchar(10) = NULL
 AS
 BEGIN
     IF @type = N'读取哈药入库'

@@ -26,6 +26,5 @@ PY
 
 stop_standins() {
     kill "${STANDIN_PIDS[@]}" 2>/dev/null
-    wait "${STANDIN_PIDS[@]}" 2>/dev/null
-    return 0
+    wait "${STANDIN_PIDS[@]}" 2>/dev/null || true
 }

@@ -142,6 +142,37 @@ namespace MsfxPrpgram.Tests
             }
         }
 
+        /// <summary>Sets or removes FrmMain's window state property as a window manager would (Xvfb has none).</summary>
+        private static void WindowManager(string change) =>
+            System.Diagnostics.Process.Start("xprop", "-name " + main.Text + " " + change).WaitForExit();
+
+        private const string Minimised = "-f _NET_WM_STATE 32a -set _NET_WM_STATE _NET_WM_STATE_HIDDEN";
+
+        [Fact]
+        public void TrayIconHidesTheMinimisedWindowAndBringsItBack()
+        {
+            NotifyIcon tray = Field<NotifyIcon>(main, "notifyIcon1");
+            Assert.NotNull(tray.Icon);
+            Assert.Equal(new[] { "退出", "设置开机启动" }, tray.ContextMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            try
+            {
+                WindowManager(Minimised);
+                WaitFor(() => !main.ShowInTaskbar, "FrmMain_Resize on the minimised window");
+                // Leaving the taskbar gives the window a new handle, which the window manager keeps minimised.
+                WindowManager(Minimised);
+                WaitFor(() => main.WindowState == FormWindowState.Minimized, "the minimised state");
+                Run("notifyIcon1_DoubleClick");
+                Assert.Equal(FormWindowState.Normal, main.WindowState);
+                Assert.True(main.ShowInTaskbar);
+                // Under Mono the window loads again on its new handle, and so checks the licence again.
+                BeginBehindLicenceCheck();
+            }
+            finally
+            {
+                WindowManager("-remove _NET_WM_STATE");
+            }
+        }
+
         [Fact]
         public void AutomaticRoundUploadsBillsAndDownloadsInboundCodes()
         {

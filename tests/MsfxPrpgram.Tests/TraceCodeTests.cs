@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Top.Api.Response;
 using WMS.Class;
 using Xunit;
@@ -173,6 +174,23 @@ namespace MsfxPrpgram.Tests
             Assert.Equal("Invalid signature", msg);
             Assert.False(server.UploadRuk(Sale("XS-WRONG-SECRET", FreshCode(2)), out msg));
             Assert.Equal("rsp.IsErrorInvalid signature", msg);
+        }
+
+        [Fact]
+        public void GetComInfo_SendsItsFixedCheckAndGivesTheGatewayError()
+        {
+            IWebProxy direct = WebRequest.DefaultWebProxy;
+            // The check's fixed gateway address reaches the stand-in named in the settings through a proxy.
+            WebRequest.DefaultWebProxy = new WebProxy(new Uri(Method.Url).GetLeftPart(UriPartial.Authority));
+            try
+            {
+                Assert.False(server.GetComInfo(out string msg));
+                Assert.Equal("Invalid app Key", msg);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = direct;
+            }
         }
     }
 }

@@ -28,10 +28,13 @@ namespace WMS
                         if (dt.Columns.Contains(p.Name))
                         {
                             var val = d[p.Name];
-                            // DBNull becomes "" for strings, false for bool and 0 for int. Values
-                            // of other property types are assigned as they are.
+                            // DBNull becomes "" for strings, '\0' for char, false for bool and 0
+                            // for numbers. A char takes the first character of the value's text,
+                            // and numbers are converted to the property's type. Values of other
+                            // property types are assigned as they are.
                             if (p.PropertyType == typeof(string) || p.PropertyType == typeof(char)) val = val == DBNull.Value ?
                                     "" : val.ToString();
+                            if (p.PropertyType == typeof(char)) val = ((string)val).FirstOrDefault();
                             if (p.PropertyType == typeof(bool))
                             {
                                 val = Convert.ToBoolean(val == DBNull.Value ? false : val);
@@ -39,7 +42,7 @@ namespace WMS
                             if (p.PropertyType == typeof(int)) val = Convert.ToInt32(val == DBNull.Value ?
                                      0 : val);
                             if (p.PropertyType == typeof(decimal) || p.PropertyType == typeof(float) ||
-                                p.PropertyType == typeof(double)) val = Convert.ToDecimal(val == DBNull.Value ? 0.0 : val);
+                                p.PropertyType == typeof(double)) val = Convert.ChangeType(val == DBNull.Value ? 0.0 : val, p.PropertyType);
                             p.SetValue(t, val, null);
                         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using DataTransport.Code;
 using SelectForms;
+using WMS;
 using WMS.Class;
 using Xunit;
 
@@ -33,6 +34,29 @@ namespace MsfxPrpgram.Tests
             {
                 if (old == null) File.Delete(IniPath); else File.WriteAllText(IniPath, old);
             }
+        }
+
+        public class Rated
+        {
+            public double Rate { get; set; }
+            public float Share { get; set; }
+            public char Grade { get; set; }
+        }
+
+        [Fact]
+        public void ToList_FillsDoubleFloatAndCharProperties()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Rate", typeof(decimal));
+            dt.Columns.Add("Share", typeof(decimal));
+            dt.Columns.Add("Grade", typeof(string));
+            dt.Rows.Add(1.5m, 0.25m, "A");
+            dt.Rows.Add(DBNull.Value, DBNull.Value, DBNull.Value);
+            var list = dt.ToList<Rated>();
+            Assert.Equal(1.5, list[0].Rate);
+            Assert.Equal(0.25f, list[0].Share);
+            Assert.Equal('A', list[0].Grade);
+            Assert.Equal('\0', list[1].Grade);
         }
 
         [Fact]

@@ -208,97 +208,104 @@ namespace MsfxPrpgram
                                 string msg;
                                 foreach (DataRow dr in dt.Rows)
                                 {
-                                    //信息不全的，重新获取
-                                    if (string.IsNullOrWhiteSpace(dr["FromUserId"].ToString()) ||
-                                        string.IsNullOrWhiteSpace(dr["ToUserId"].ToString()))
+                                    try
                                     {
-                                        // A bill missing either party's code triggers a partner
-                                        // lookup by the unit name in dwmch.
-                                        WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "信息不全，正在请求单位编号");
-
-                                        string fromUserId = "";
-                                        string tofromerid = "";
-                                        string dwmch = dr["dwmch"].ToString();
-                                        string dwbh = dr["dwbh"].ToString();
-                                        // Without both a unit name and a unit number, the lookup
-                                        // cannot run and the bill cannot be completed, so it is
-                                        // skipped for this round.
-                                        if (string.IsNullOrWhiteSpace(dwmch) || string.IsNullOrWhiteSpace(dwbh))
+                                        //信息不全的，重新获取
+                                        if (string.IsNullOrWhiteSpace(dr["FromUserId"].ToString()) ||
+                                            string.IsNullOrWhiteSpace(dr["ToUserId"].ToString()))
                                         {
-                                            WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "未获取到单位名称信息");
-                                            continue;
+                                            // A bill missing either party's code triggers a partner
+                                            // lookup by the unit name in dwmch.
+                                            WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "信息不全，正在请求单位编号");
+
+                                            string fromUserId = "";
+                                            string tofromerid = "";
+                                            string dwmch = dr["dwmch"].ToString();
+                                            string dwbh = dr["dwbh"].ToString();
+                                            // Without both a unit name and a unit number, the lookup
+                                            // cannot run and the bill cannot be completed, so it is
+                                            // skipped for this round.
+                                            if (string.IsNullOrWhiteSpace(dwmch) || string.IsNullOrWhiteSpace(dwbh))
+                                            {
+                                                WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "未获取到单位名称信息");
+                                                continue;
+                                            }
+
+                                            // The second returned code (tofromerid, the refentid) is
+                                            // written into the bill below. Both codes are saved for
+                                            // the unit by UpdateMchk.
+                                            bool isSuc = server.GetWlEntId(dwmch, ref fromUserId, ref tofromerid, out msg);
+                                            if (!isSuc)
+                                            {
+                                                WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "获取单位名称信息失败");
+                                                continue;
+                                            }
+                                            //更新上传单位编码
+                                            UpdateMchk(dwbh, fromUserId, tofromerid);
+
+                                            // For an outbound bill, the partner is the receiver, so
+                                            // the looked-up code fills ToUserId. Otherwise the partner
+                                            // is the sender and fills FromUserId. This changes only
+                                            // the in-memory row.
+                                            if (dr["BillType"].ToString().Contains("出库"))
+
+                                                dr["ToUserId"] = tofromerid;
+                                            else dr["FromUserId"] = tofromerid;
+
                                         }
 
-                                        // The second returned code (tofromerid, the refentid) is
-                                        // written into the bill below. Both codes are saved for
-                                        // the unit by UpdateMchk.
-                                        bool isSuc = server.GetWlEntId(dwmch, ref fromUserId, ref tofromerid, out msg);
-                                        if (!isSuc)
+                                        //1.读取单据信息
+                                        DataTable erweima = da.ExecuteDataTable(procMsfx,
+                                            new KeyValueModel("@type", "读取监管码"),
+                                            new KeyValueModel("@djbh", dr["BillCode"].ToString()),
+                                            new KeyValueModel("@djbs", dr["djbs"].ToString()),
+                                            new KeyValueModel("@spid", dr["DrugId"].ToString()));
+                                        // The trace codes for this bill, bill type and drug are
+                                        // attached as the dzjgm column. BillTime and PhysicType are
+                                        // parsed here and throw on bad values. The bill is then
+                                        // logged as failed and the round goes on with the next one.
+                                        UploadModel model = new UploadModel()
                                         {
-                                            WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "获取单位名称信息失败");
-                                            continue;
+                                            BillCode = dr["BillCode"].ToString(),
+                                            BillTime = DateTime.Parse(dr["BillTime"].ToString()),
+                                            BillType = dr["BillType"].ToString(),
+                                            OperIcName = dr["OperIcName"].ToString(),
+                                            PhysicType = Convert.ToInt32(dr["PhysicType"]),
+                                            ToUserId = dr["ToUserId"].ToString(),
+                                            FromUserId = dr["FromUserId"].ToString(),
+                                            SuperviserCode = dr["SuperviserCode"].ToString(),
+                                            SuperviserName = dr["SuperviserName"].ToString(),
+                                            CancelReasonCode = dr["CancelReasonCode"].ToString(),
+                                            CancelReasonDes = dr["CancelReasonDes"].ToString(),
+                                            DrugId = dr["DrugId"].ToString(),
+                                            ExecuterCode = dr["ExecuterCode"].ToString(),
+                                            ExecuterName = dr["ExecuterName"].ToString(),
+                                            ReturnReasonCode = dr["ReturnReasonCode"].ToString(),
+                                            ReturnReasonDes = dr["ReturnReasonDes"].ToString(),
+                                            WarehouseId = dr["WarehouseId"].ToString(),
+                                            TraceCodes =
+                                                erweima.Rows.Cast<DataRow>().Select(d => d.Field<string>("dzjgm")).ToList()
+                                        };
+                                        // The row is written back only after a successful upload.
+                                        // Failed bills get no write-back.
+                                        bool isUploadSuccess = server.UploadRuk(model, out msg);
+                                        if (isUploadSuccess)
+                                        {
+                                            da.ExecuteNonQuery(procMsfx,
+                                                new KeyValueModel("@type", "上传回写"),
+                                                 new KeyValueModel("@djbh", dr["BillCode"].ToString()),
+                                                 new KeyValueModel("@djbs", dr["djbs"].ToString()),
+                                                 new KeyValueModel("@spid", dr["DrugId"].ToString()));
+                                            WriteLogClass.Queue.Enqueue($"{total++}  单据{dr["BillCode"].ToString()}-类型{dr["djbs"].ToString()}上传成功");
                                         }
-                                        //更新上传单位编码
-                                        UpdateMchk(dwbh, fromUserId, tofromerid);
-
-                                        // For an outbound bill, the partner is the receiver, so
-                                        // the looked-up code fills ToUserId. Otherwise the partner
-                                        // is the sender and fills FromUserId. This changes only
-                                        // the in-memory row.
-                                        if (dr["BillType"].ToString().Contains("出库"))
-
-                                            dr["ToUserId"] = tofromerid;
-                                        else dr["FromUserId"] = tofromerid;
-
+                                        else
+                                        {
+                                            WriteLogClass.Queue.Enqueue($"{total++}  单据{dr["BillCode"].ToString()}-类型{dr["djbs"].ToString()}上传失败{msg}");
+                                        }
                                     }
-
-                                    //1.读取单据信息
-                                    DataTable erweima = da.ExecuteDataTable(procMsfx,
-                                        new KeyValueModel("@type", "读取监管码"),
-                                        new KeyValueModel("@djbh", dr["BillCode"].ToString()),
-                                        new KeyValueModel("@djbs", dr["djbs"].ToString()),
-                                        new KeyValueModel("@spid", dr["DrugId"].ToString()));
-                                    // The trace codes for this bill, bill type and drug are
-                                    // attached as the dzjgm column. BillTime and PhysicType are
-                                    // parsed here and throw on bad values, which ends the whole
-                                    // round through the outer catch.
-                                    UploadModel model = new UploadModel()
+                                    catch (Exception exception)
                                     {
-                                        BillCode = dr["BillCode"].ToString(),
-                                        BillTime = DateTime.Parse(dr["BillTime"].ToString()),
-                                        BillType = dr["BillType"].ToString(),
-                                        OperIcName = dr["OperIcName"].ToString(),
-                                        PhysicType = Convert.ToInt32(dr["PhysicType"]),
-                                        ToUserId = dr["ToUserId"].ToString(),
-                                        FromUserId = dr["FromUserId"].ToString(),
-                                        SuperviserCode = dr["SuperviserCode"].ToString(),
-                                        SuperviserName = dr["SuperviserName"].ToString(),
-                                        CancelReasonCode = dr["CancelReasonCode"].ToString(),
-                                        CancelReasonDes = dr["CancelReasonDes"].ToString(),
-                                        DrugId = dr["DrugId"].ToString(),
-                                        ExecuterCode = dr["ExecuterCode"].ToString(),
-                                        ExecuterName = dr["ExecuterName"].ToString(),
-                                        ReturnReasonCode = dr["ReturnReasonCode"].ToString(),
-                                        ReturnReasonDes = dr["ReturnReasonDes"].ToString(),
-                                        WarehouseId = dr["WarehouseId"].ToString(),
-                                        TraceCodes =
-                                            erweima.Rows.Cast<DataRow>().Select(d => d.Field<string>("dzjgm")).ToList()
-                                    };
-                                    // The row is written back only after a successful upload.
-                                    // Failed bills get no write-back.
-                                    bool isUploadSuccess = server.UploadRuk(model, out msg);
-                                    if (isUploadSuccess)
-                                    {
-                                        da.ExecuteNonQuery(procMsfx,
-                                            new KeyValueModel("@type", "上传回写"),
-                                             new KeyValueModel("@djbh", dr["BillCode"].ToString()),
-                                             new KeyValueModel("@djbs", dr["djbs"].ToString()),
-                                             new KeyValueModel("@spid", dr["DrugId"].ToString()));
-                                        WriteLogClass.Queue.Enqueue($"{total++}  单据{dr["BillCode"].ToString()}-类型{dr["djbs"].ToString()}上传成功");
-                                    }
-                                    else
-                                    {
-                                        WriteLogClass.Queue.Enqueue($"{total++}  单据{dr["BillCode"].ToString()}-类型{dr["djbs"].ToString()}上传失败{msg}");
+                                        WriteLogClass.Queue.Enqueue($"{total++}  单据{dr["BillCode"].ToString()}-类型{dr["djbs"].ToString()}上传失败{exception.Message}");
                                     }
                                 }
                             }
@@ -511,7 +518,7 @@ namespace MsfxPrpgram
                                         }
                                     }
                                     // 回写返回码
-                                    da.ExecuteNonQuery(procMsfx,
+                                    if (isExit) da.ExecuteNonQuery(procMsfx,
                                         new KeyValueModel("@type", "下载回写"),
                                          new KeyValueModel("@djbh", djbh));
                                     #endregion
@@ -789,7 +796,7 @@ namespace MsfxPrpgram
             Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain page =
                 new Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain();
             int i = 1;
-            // Only page i = 1 is requested here.
+            // Page i = 1 gives the total. The later pages of 200 bills are fetched below.
             bool isOkMsfx = server.GetShangYouByDate(fsd.Start, fsd.End, i, ref page, out string msg);
             if (!isOkMsfx)
             {
@@ -801,14 +808,19 @@ namespace MsfxPrpgram
                 WriteLogClass.Queue.Enqueue($"本次日期范围内共获取{page.TotalNum}条记录,分{page.TotalNum / 200}次保存");
                 if (page.TotalNum == 0) return;
                 List<KeyValueModel> listMsfar = new List<KeyValueModel>();
-                foreach (
-                    Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.BillUpOutDetailDoDomain detailDoDomain in
-                    page.ResultList)
+                do
                 {
-                    // Each entry pairs the sender's partner code (Key) with its bill code (Value),
-                    // which are the two arguments GetShangYou expects.
-                    listMsfar.Add(new KeyValueModel(detailDoDomain.FromRefUserId, detailDoDomain.BillCode));
-                }
+                    foreach (
+                        Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.BillUpOutDetailDoDomain detailDoDomain in
+                        page.ResultList)
+                    {
+                        // Each entry pairs the sender's partner code (Key) with its bill code (Value),
+                        // which are the two arguments GetShangYou expects.
+                        listMsfar.Add(new KeyValueModel(detailDoDomain.FromRefUserId, detailDoDomain.BillCode));
+                    }
+                } while (i++ * 200 < page.TotalNum &&
+                         (isOkMsfx = server.GetShangYouByDate(fsd.Start, fsd.End, i, ref page, out msg)));
+                if (!isOkMsfx) WriteLogClass.Queue.Enqueue(msg);
                 IDbAccess da = sqlHelper.GetDbAccess();
                 foreach (KeyValueModel m in listMsfar)
                 {
@@ -936,54 +948,59 @@ namespace MsfxPrpgram
                         return;
                     }
 
-                    WriteLogClass.Queue.Enqueue("正在获取信息！");
-                    IDbAccess da = sqlHelper.GetDbAccess();
-
-                    DataTable dt = da.ExecuteDataTable(procMsfx,
-                        new KeyValueModel("@type", "读取单位"));
-                    WriteLogClass.Queue.Enqueue($"已获取{dt.Rows.Count}条任务！");
-                    int i = 1;
-                    int j = 0;
-                    int z = 0;
-                    foreach (DataRow row in dt.Rows)
+                    try
                     {
-                        try
+                        WriteLogClass.Queue.Enqueue("正在获取信息！");
+                        IDbAccess da = sqlHelper.GetDbAccess();
+
+                        DataTable dt = da.ExecuteDataTable(procMsfx,
+                            new KeyValueModel("@type", "读取单位"));
+                        WriteLogClass.Queue.Enqueue($"已获取{dt.Rows.Count}条任务！");
+                        int i = 1;
+                        int j = 0;
+                        int z = 0;
+                        foreach (DataRow row in dt.Rows)
                         {
-                            string entId = "";
-                            string refEntId = "";
-                            string dwmch = row["dwmch"].ToString();
-                            // Looks up partner codes by unit name, one unit at a time. Failures
-                            // are counted and skipped.
-                            bool isSuccess = server.GetWlEntId(dwmch, ref entId, ref refEntId, out string msg);
-                            if (!isSuccess)
+                            try
+                            {
+                                string entId = "";
+                                string refEntId = "";
+                                string dwmch = row["dwmch"].ToString();
+                                // Looks up partner codes by unit name, one unit at a time. Failures
+                                // are counted and skipped.
+                                bool isSuccess = server.GetWlEntId(dwmch, ref entId, ref refEntId, out string msg);
+                                if (!isSuccess)
+                                {
+                                    z++;
+                                    WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}请求出错：{msg}！");
+                                    continue;
+                                }
+
+                                string s = UpdateMchk(row["dwbh"].ToString(), entId, refEntId);
+                                WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}：{s}！");
+                                j++;
+                            }
+                            catch (Exception exception)
                             {
                                 z++;
-                                WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}请求出错：{msg}！");
+                                WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{exception.Message}！");
+                                // continue skips the pause, so a failed unit is followed at once by
+                                // the next request.
                                 continue;
                             }
 
-                            string s = UpdateMchk(row["dwbh"].ToString(), entId, refEntId);
-                            WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}：{s}！");
-                            j++;
+                            // A 500 ms pause between successful lookups, e.g. 200 units add at least
+                            // 100 seconds.
+                            Thread.Sleep(500);
                         }
-                        catch (Exception exception)
-                        {
-                            z++;
-                            WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{exception.Message}！");
-                            // continue skips the pause, so a failed unit is followed at once by
-                            // the next request.
-                            continue;
-                        }
-
-                        // A 500 ms pause between successful lookups, e.g. 200 units add at least
-                        // 100 seconds.
-                        Thread.Sleep(500);
+                        WriteLogClass.Queue.Enqueue($"执行完毕，共成功{j}次，失败{z}次！");
                     }
-                    WriteLogClass.Queue.Enqueue($"执行完毕，共成功{j}次，失败{z}次！");
-
-                    // Not in a finally block. An exception outside the per-row try, such as the
-                    // unit read failing, leaves isOver at 0.
-                    Interlocked.Exchange(ref isOver, 1);
+                    finally
+                    {
+                        // Released in a finally block, so a failed unit read does not leave the gate
+                        // closed.
+                        Interlocked.Exchange(ref isOver, 1);
+                    }
 
                 });
                 a1.BeginInvoke(null, null);
@@ -1062,11 +1079,11 @@ namespace MsfxPrpgram
             var time = frmDw.Value;
             try
             {
-                // Any integer is accepted and saved. The new interval is used the next time
-                // intervalH is reloaded, not the current countdown.
+                // Any integer is accepted and saved. As on loading, 0 means one hour. The new
+                // interval is used the next time intervalH is reloaded, not the current countdown.
                 int a = int.Parse(time);
                 ini.Writue("Timer", "Hour", a.ToString());
-                updateTimeNum = a * 3600;
+                updateTimeNum = (a == 0 ? 1 : a) * 3600;
             }
             catch
             {
@@ -1091,10 +1108,11 @@ namespace MsfxPrpgram
             var time = frmDw.Value;
             try
             {
-                // As above, the new minute value is used only when intervalM is next reloaded.
+                // As above, 0 means one minute, and the new value is used only when intervalM is
+                // next reloaded.
                 int a = int.Parse(time);
                 ini.Writue("Timer", "Minute", a.ToString());
-                downTimeNum = a * 60;
+                downTimeNum = (a == 0 ? 1 : a) * 60;
             }
             catch
             {
@@ -1146,47 +1164,53 @@ namespace MsfxPrpgram
                     return;
                 }
 
-                WriteLogClass.Queue.Enqueue("正在获取信息！");
-                IDbAccess da = sqlHelper.GetDbAccess();
-
-                DataTable dt = da.ExecuteDataTable(procMsfx,
-                    new KeyValueModel("@type", "读取单位"));
-                WriteLogClass.Queue.Enqueue($"已获取{dt.Rows.Count}条任务！");
-                int i = 1;
-                int j = 0;
-                int z = 0;
-                foreach (DataRow row in dt.Rows)
+                try
                 {
-                    try
+                    WriteLogClass.Queue.Enqueue("正在获取信息！");
+                    IDbAccess da = sqlHelper.GetDbAccess();
+
+                    DataTable dt = da.ExecuteDataTable(procMsfx,
+                        new KeyValueModel("@type", "读取单位"));
+                    WriteLogClass.Queue.Enqueue($"已获取{dt.Rows.Count}条任务！");
+                    int i = 1;
+                    int j = 0;
+                    int z = 0;
+                    foreach (DataRow row in dt.Rows)
                     {
-                        string entId = "";
-                        string refEntId = "";
-                        string dwmch = row["dwmch"].ToString();
-                        bool isSuccess = server.GetWlEntId(dwmch, ref entId, ref refEntId, out string msg);
-                        if (!isSuccess)
+                        try
+                        {
+                            string entId = "";
+                            string refEntId = "";
+                            string dwmch = row["dwmch"].ToString();
+                            bool isSuccess = server.GetWlEntId(dwmch, ref entId, ref refEntId, out string msg);
+                            if (!isSuccess)
+                            {
+                                z++;
+                                WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}请求出错：{msg}！");
+                                continue;
+                            }
+
+                            string s = UpdateMchk(row["dwbh"].ToString(), entId, refEntId);
+                            WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}：{s}！");
+                            j++;
+                        }
+                        catch (Exception exception)
                         {
                             z++;
-                            WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}请求出错：{msg}！");
+                            WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{exception.Message}！");
                             continue;
                         }
 
-                        string s = UpdateMchk(row["dwbh"].ToString(), entId, refEntId);
-                        WriteLogClass.Queue.Enqueue($"第{i++}次   {dwmch}：{s}！");
-                        j++;
+                        Thread.Sleep(500);
                     }
-                    catch (Exception exception)
-                    {
-                        z++;
-                        WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{exception.Message}！");
-                        continue;
-                    }
-
-                    Thread.Sleep(500);
+                    WriteLogClass.Queue.Enqueue($"执行完毕，共成功{j}次，失败{z}次！");
                 }
-                WriteLogClass.Queue.Enqueue($"执行完毕，共成功{j}次，失败{z}次！");
-
-                // Not in a finally block, same as in TsmGetBusinessEntid_Click.
-                Interlocked.Exchange(ref isOver, 1);
+                finally
+                {
+                    // Released in a finally block, so a failed unit read does not leave the gate
+                    // closed.
+                    Interlocked.Exchange(ref isOver, 1);
+                }
 
             });
             a1.BeginInvoke(null, null);

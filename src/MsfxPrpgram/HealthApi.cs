@@ -312,15 +312,14 @@ namespace MsfxPrpgram
             {
                 if (rsp.Result.ResponseSuccess)
                 {
-                    // A zero total returns false with a fixed message asking for the partner to be
-                    // maintained.
-                    if (rsp.Result.Model.TotalNum > 0)
+                    // A zero total, or no partner with exactly this name, returns false with a
+                    // fixed message asking for the partner to be maintained.
+                    if (rsp.Result.Model.TotalNum > 0 &&
+                        rsp.Result.Model.ResultList.Exists(en => en.PartnerName == entName))
                     {
                         foreach(var en in rsp.Result.Model.ResultList)
                         {
-                            // Only an exact, case-sensitive name match copies the ids. If nothing
-                            // matches, the ids stay as passed in and the platform's success flag
-                            // is still returned.
+                            // Only an exact, case-sensitive name match copies the ids.
                             if (en.PartnerName != entName)
                                 continue;
                             entId = en.PartnerEntId;

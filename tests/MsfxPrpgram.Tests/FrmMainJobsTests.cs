@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DataTransport;
 using DataTransport.Code;
 using Microsoft.Win32;
 using WMS.Class;
@@ -116,13 +117,17 @@ namespace MsfxPrpgram.Tests
 
         private static DataTable Query(string sql, params KeyValueModel[] p) => new SqlExec().GetDbAccess().ExecuteDataTable(sql, p);
 
-        private static string[] Codes(string djbh) => Query("SELECT dzjgm FROM wms_dzjg_rk WHERE djbh = @djbh ORDER BY dzjgm",
-            new KeyValueModel("@djbh", djbh)).Rows.Cast<DataRow>().Select(r => r["dzjgm"].ToString()).ToArray();
+        private static string[] Column(DataTable dt, string name) => dt.Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
+
+        private static string[] Codes(string djbh) => Column(Query("SELECT dzjgm FROM wms_dzjg_rk WHERE djbh = @djbh ORDER BY dzjgm",
+            new KeyValueModel("@djbh", djbh)), "dzjgm");
 
         private static string UnitRefEntId(string dwbh) => Query("SELECT msfxRefEntid FROM wms_dw WHERE dwbh = @dwbh",
             new KeyValueModel("@dwbh", dwbh)).Rows[0]["msfxRefEntid"].ToString();
 
-        private static void ClearUnitCodes() => new SqlExec().GetDbAccess().ExecuteNonQuery(
+        private static void Execute(string sql, params KeyValueModel[] p) => new SqlExec().GetDbAccess().ExecuteNonQuery(sql, p);
+
+        private static void ClearUnitCodes() => Execute(
             "UPDATE wms_dw SET msfxEntid = NULL, msfxRefEntid = NULL WHERE dwbh IN (@a, @b)",
             new KeyValueModel("@a", "DW002"), new KeyValueModel("@b", "DW003"));
 
@@ -176,10 +181,15 @@ namespace MsfxPrpgram.Tests
         [Fact]
         public void AutomaticRoundUploadsBillsAndDownloadsInboundCodes()
         {
+            // A bill line with no type, and an inbound bill whose shipped bill is not on the platform yet.
+            Execute("INSERT INTO wms_msfx_dj (BillCode, djbs, BillType, BillTime, FromUserId, ToUserId, DrugId, dwbh) " +
+                "VALUES (N'DB20261210001', N'DB', N'', '2026-12-10 16:00:00', N'3000000000000001', N'3000000000000002', N'D0001', N'DW001')");
+            Execute("INSERT INTO wms_rk_xz (djbh, dwbh, shtxdh) VALUES (N'RK20261201010', N'DW001', N'CK20261209001')");
             Assert.Empty(Run("tsbStart_Click"));
             try
             {
                 WaitFor(() => Codes("RK20261201009").Length == 3, "the download of RK20261201009");
+                WaitFor(() => Logged("订单RK20261201010出错") && Field<int>(main, "isOver") == 1, "the failed download");
                 WaitFor(() => Query("LJT_NORRIREX_Auto", new KeyValueModel("@type", "读取哈药出库")).Rows.Count == 0,
                     "the manufacturer write-back");
             }
@@ -188,10 +198,10 @@ namespace MsfxPrpgram.Tests
                 Run("tsbStop_Click");
             }
             // Both sample bill lines were accepted by the platform and written back, the sales bill after its
-            // receiver's refentid was looked up by name.
-            Assert.Empty(Query("LJT_MSFX_Auto", new KeyValueModel("@type", "读取单据")).Rows);
+            // receiver's refentid was looked up by name. The failed bill and download stay for the next round.
+            Assert.Equal(new[] { "DB20261210001" }, Column(Query("LJT_MSFX_Auto", new KeyValueModel("@type", "读取单据")), "BillCode"));
             Assert.Empty(Query("LJT_NORRIREX_Auto", new KeyValueModel("@type", "读取哈药入库")).Rows);
-            Assert.Empty(Query("LJT_MSFX_Auto", new KeyValueModel("@type", "读取未下载")).Rows);
+            Assert.Equal(new[] { "RK20261201010" }, Column(Query("LJT_MSFX_Auto", new KeyValueModel("@type", "读取未下载")), "djbh"));
             Assert.Equal(new[] { "81000000000000000001", "81000000000000000002", "81000000000000000003" }, Codes("RK20261201009"));
             Assert.True(Field<ToolStripButton>(main, "tsbStart").Enabled);
         }
@@ -211,15 +221,34 @@ namespace MsfxPrpgram.Tests
         [Fact]
         public void DateDownloadStoresEveryBillAddressedToThisCompany()
         {
-            Action<Form> dates = f =>
+            Action<Form> Dates(DateTime start, DateTime end) => f =>
             {
-                Field<DateTimePicker>(f, "dtpStart").Value = new DateTime(2026, 12, 1);
-                Field<DateTimePicker>(f, "dtpEnd").Value = new DateTime(2026, 12, 5);
+                Field<DateTimePicker>(f, "dtpStart").Value = start;
+                Field<DateTimePicker>(f, "dtpEnd").Value = end;
                 Ok(f);
             };
-            Assert.Empty(Run("TsmGetAllJgm_Click", dates));
+            Assert.Empty(Run("TsmGetAllJgm_Click", Dates(new DateTime(2026, 12, 1), new DateTime(2026, 12, 5))));
             Assert.Equal(new[] { "81000000000000000001", "81000000000000000002", "81000000000000000003" }, Codes("CK20261201001"));
             Assert.Equal(new[] { "81000000000000000004" }, Codes("CK20261205002"));
+
+            // More bills than the 200 of one page: the supplier ships 201 bills on one day.
+            string own = Method.RefEntId;
+            Method.RefEntId = "3000000000000002";
+            try
+            {
+                for (int n = 0; n < 201; n++)
+                {
+                    var bill = new UploadModel { BillCode = "CKP" + n, BillTime = new DateTime(2026, 11, 20), BillType = "销售出库", PhysicType = 1,
+                        FromUserId = Method.RefEntId, ToUserId = own, DrugId = "D0001", TraceCodes = new List<string> { "81000000000000000004" } };
+                    Assert.True(new Method().UploadRuk(bill, out string msg), msg);
+                }
+            }
+            finally
+            {
+                Method.RefEntId = own;
+            }
+            Assert.Empty(Run("TsmGetAllJgm_Click", Dates(new DateTime(2026, 11, 20), new DateTime(2026, 11, 20))));
+            Assert.Equal(201, Convert.ToInt32(Query("SELECT COUNT(*) FROM wms_dzjg_rk WHERE djbh LIKE 'CKP%'").Rows[0][0]));
         }
 
         [Fact]
@@ -254,6 +283,20 @@ namespace MsfxPrpgram.Tests
             WaitFor(() => Logged("执行完毕，共成功3次，失败0次"), "the partner code run");
             Assert.Equal("3000000000000003", UnitRefEntId("DW002"));
             Assert.Equal("3000000000000004", UnitRefEntId("DW003"));
+
+            // An unreadable unit list ends the run, which still gives the gate back.
+            Execute("ALTER TABLE wms_dw RENAME TO wms_dw_off");
+            try
+            {
+                WaitFor(() => WriteLogClass.Queue.IsEmpty, "the log");
+                Field<ListBox>(main, "lstRunningInfo").Items.Clear();
+                Assert.Empty(Run("TsmGetBusinessEntid_Click"));
+                WaitFor(() => Logged("正在获取信息！") && Field<int>(main, "isOver") == 1, "the gate after the failed run");
+            }
+            finally
+            {
+                Execute("ALTER TABLE wms_dw_off RENAME TO wms_dw");
+            }
         }
 
         [Fact]

@@ -86,7 +86,8 @@ namespace MsfxPrpgram.Tests
         public void GetWlEntId_CopiesIdsOnlyOnExactName()
         {
             string entId = "keep", refEntId = "keep";
-            Assert.True(server.GetWlEntId("康复", ref entId, ref refEntId, out string msg));
+            Assert.False(server.GetWlEntId("康复", ref entId, ref refEntId, out string msg));
+            Assert.Equal("缺少往来单位，请维护", msg);
             Assert.Equal("keep", entId);
             Assert.Equal("keep", refEntId);
 

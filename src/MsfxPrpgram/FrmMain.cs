@@ -649,7 +649,7 @@ namespace MsfxPrpgram
             // The company name is used by the lookup in TsmGetCurEntId_Click, so that lookup must
             // run again for the new name to take effect.
             currentCom = frmDw.Value;
-            ini.Writue("Cur", "Company", currentCom);
+            ini.WriteValue("Cur", "Company", currentCom);
         }
 
         private void TsmGetCurEntId_Click(object sender, EventArgs e)
@@ -675,8 +675,8 @@ namespace MsfxPrpgram
                 MessageBox.Show(msg);
                 return;
             }
-            ini.Writue("setting", "refentid", refentId);
-            ini.Writue("setting", "entid", entId);
+            ini.WriteValue("setting", "refentid", refentId);
+            ini.WriteValue("setting", "entid", entId);
             Method.RefEntId = refentId;
             Method.EntId = entId;
             MessageBox.Show("操作成功");
@@ -1082,7 +1082,7 @@ namespace MsfxPrpgram
                 // Any integer is accepted and saved. As on loading, 0 means one hour. The new
                 // interval is used the next time intervalH is reloaded, not the current countdown.
                 int a = int.Parse(time);
-                ini.Writue("Timer", "Hour", a.ToString());
+                ini.WriteValue("Timer", "Hour", a.ToString());
                 updateTimeNum = (a == 0 ? 1 : a) * 3600;
             }
             catch
@@ -1111,7 +1111,7 @@ namespace MsfxPrpgram
                 // As above, 0 means one minute, and the new value is used only when intervalM is
                 // next reloaded.
                 int a = int.Parse(time);
-                ini.Writue("Timer", "Minute", a.ToString());
+                ini.WriteValue("Timer", "Minute", a.ToString());
                 downTimeNum = (a == 0 ? 1 : a) * 60;
             }
             catch
@@ -1235,13 +1235,13 @@ namespace MsfxPrpgram
             CompanySelf self = haClass.GetSelf(out msg);
             if (self != null)
             {
-                ini.Writue("PriveLor", "corpCode", self.corpCode);
-                ini.Writue("PriveLor", "corpId", self.corpId.ToString());
-                ini.Writue("PriveLor", "corpName", self.corpName);
-                ini.Writue("PriveLor", "corpType", self.corpType);
-                ini.Writue("PriveLor", "userDisplayName", self.userDisplayName);
-                ini.Writue("PriveLor", "userId", self.userId);
-                ini.Writue("PriveLor", "HyuserName", self.userName);
+                ini.WriteValue("PriveLor", "corpCode", self.corpCode);
+                ini.WriteValue("PriveLor", "corpId", self.corpId.ToString());
+                ini.WriteValue("PriveLor", "corpName", self.corpName);
+                ini.WriteValue("PriveLor", "corpType", self.corpType);
+                ini.WriteValue("PriveLor", "userDisplayName", self.userDisplayName);
+                ini.WriteValue("PriveLor", "userId", self.userId);
+                ini.WriteValue("PriveLor", "HyuserName", self.userName);
                 WriteLogClass.Queue.Enqueue("获取当前企业信息成功:" + self.corpId);
             }
             else

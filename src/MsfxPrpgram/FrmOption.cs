@@ -22,9 +22,9 @@ namespace MsfxPrpgram
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            ini.Writue("FangAn", "Msfx", chkMsfx.Checked ? "true" : "false");
-            ini.Writue("FangAn", "Norrirex", chkNorrirex.Checked ? "true" : "false");
-            ini.Writue("SQLType", "SQL", cboSql.SelectedItem.ToString());
+            ini.WriteValue("FangAn", "Msfx", chkMsfx.Checked ? "true" : "false");
+            ini.WriteValue("FangAn", "Norrirex", chkNorrirex.Checked ? "true" : "false");
+            ini.WriteValue("SQLType", "SQL", cboSql.SelectedItem.ToString());
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

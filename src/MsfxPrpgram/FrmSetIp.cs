@@ -21,8 +21,8 @@ namespace MsfxPrpgram
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            ini.Writue("Register", "Ip", txtIp.Text.Trim());
-            ini.Writue("Register", "Port", txtPort.Text.Trim());
+            ini.WriteValue("Register", "Ip", txtIp.Text.Trim());
+            ini.WriteValue("Register", "Port", txtPort.Text.Trim());
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

@@ -67,9 +67,9 @@ namespace MsfxPrpgram.Tests
             {
                 Ini ini = new Ini(Path.Combine(dir, "ini", "t.ini"));
                 Assert.Equal("", ini.ReadValue("Cur", "Company"));
-                ini.Writue("Cur", "Company", "测试医药有限公司");
-                ini.Writue("Timer", "Hour", "2");
-                ini.Writue("Cur", "Company", "仁和大药房");
+                ini.WriteValue("Cur", "Company", "测试医药有限公司");
+                ini.WriteValue("Timer", "Hour", "2");
+                ini.WriteValue("Cur", "Company", "仁和大药房");
                 Assert.Equal("仁和大药房", ini.ReadValue("Cur", "Company"));
                 Assert.Equal("2", ini.ReadValue("Timer", "Hour"));
                 Assert.Equal("", ini.ReadValue("Timer", "Minute"));
@@ -85,10 +85,10 @@ namespace MsfxPrpgram.Tests
         {
             WithIni(ini =>
             {
-                ini.Writue("Register", "Ip", "127.0.0.1");
-                ini.Writue("Register", "Port", "18703");
+                ini.WriteValue("Register", "Ip", "127.0.0.1");
+                ini.WriteValue("Register", "Port", "18703");
                 Assert.False(new Register().GetReg());
-                ini.Writue("Register", "Ip", "");
+                ini.WriteValue("Register", "Ip", "");
                 Assert.False(new Register().GetReg());
             });
         }
@@ -133,9 +133,9 @@ namespace MsfxPrpgram.Tests
         {
             WithIni(ini =>
             {
-                ini.Writue("FangAn", "Msfx", "true");
-                ini.Writue("FangAn", "Norrirex", "false");
-                ini.Writue("SQLType", "SQL", "SQLServer");
+                ini.WriteValue("FangAn", "Msfx", "true");
+                ini.WriteValue("FangAn", "Norrirex", "false");
+                ini.WriteValue("SQLType", "SQL", "SQLServer");
                 using (FrmOption f = new FrmOption())
                 {
                     f.Show();

@@ -335,7 +335,7 @@ namespace MsfxPrpgram.Tests
             }
             finally
             {
-                ini.Writue("FangAn", "Norrirex", "true");
+                ini.WriteValue("FangAn", "Norrirex", "true");
                 typeof(FrmMain).GetMethod("GetOption", Any).Invoke(main, null);
             }
 

@@ -44,7 +44,7 @@ namespace WMS.Class
         /// <summary>
         /// 写入值，文件、节或键不存在时新建，其余内容和顺序不变
         /// </summary>
-        public void Writue(string section, string key, string value)
+        public void WriteValue(string section, string key, string value)
         {
             string dir = Path.GetDirectoryName(Path.GetFullPath(path));
             if (!Directory.Exists(dir))

@@ -120,21 +120,20 @@ namespace MsfxPrpgram
         /// <summary>
         /// 1.3.3往来单位信息查询
         /// </summary>
-        /// <param name="pagesize"></param>
+        /// <param name="page"></param>
         /// <param name="name"></param>
         /// <param name="total"></param>
         /// <param name="msg"></param>
         /// <returns></returns>
-        public List<AlibabaAlihealthDrugKytListpartsResponse.PEntParDtoDomain> GetWlList(int pagesize, string name, ref int total, out string msg)
+        public List<AlibabaAlihealthDrugKytListpartsResponse.PEntParDtoDomain> GetWlList(int page, string name, ref int total, out string msg)
         {
             ITopClient client = new DefaultTopClient(Url, AppKey, Secret);
             AlibabaAlihealthDrugKytListpartsRequest req = new AlibabaAlihealthDrugKytListpartsRequest();
             req.RefEntId = RefEntId;
             req.EntName = name;
-            // Pages are always 20 rows. The pagesize argument is sent as the page number, so
-            // pagesize 3 asks for rows 41 to 60.
+            // Pages are always 20 rows, so page 3 asks for rows 41 to 60.
             req.PageSize = 20;
-            req.Page = pagesize;
+            req.Page = page;
             AlibabaAlihealthDrugKytListpartsResponse rsp = client.Execute(req);
             // This returns null both on a gateway error and on a platform failure, and msg tells
             // them apart. total changes only on success.

@@ -218,8 +218,8 @@ namespace MsfxPrpgram
                                             // lookup by the unit name in dwmch.
                                             WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "信息不全，正在请求单位编号");
 
-                                            string fromUserId = "";
-                                            string tofromerid = "";
+                                            string entId = "";
+                                            string refEntId = "";
                                             string dwmch = dr["dwmch"].ToString();
                                             string dwbh = dr["dwbh"].ToString();
                                             // Without both a unit name and a unit number, the lookup
@@ -231,17 +231,17 @@ namespace MsfxPrpgram
                                                 continue;
                                             }
 
-                                            // The second returned code (tofromerid, the refentid) is
+                                            // The second returned code (refEntId) is
                                             // written into the bill below. Both codes are saved for
                                             // the unit by UpdateMchk.
-                                            bool isSuc = server.GetWlEntId(dwmch, ref fromUserId, ref tofromerid, out msg);
+                                            bool isSuc = server.GetWlEntId(dwmch, ref entId, ref refEntId, out msg);
                                             if (!isSuc)
                                             {
                                                 WriteLogClass.Queue.Enqueue("订单" + dr["BillCode"].ToString() + "获取单位名称信息失败");
                                                 continue;
                                             }
                                             //更新上传单位编码
-                                            UpdateMchk(dwbh, fromUserId, tofromerid);
+                                            UpdateMchk(dwbh, entId, refEntId);
 
                                             // For an outbound bill, the partner is the receiver, so
                                             // the looked-up code fills ToUserId. Otherwise the partner
@@ -249,8 +249,8 @@ namespace MsfxPrpgram
                                             // the in-memory row.
                                             if (dr["BillType"].ToString().Contains("出库"))
 
-                                                dr["ToUserId"] = tofromerid;
-                                            else dr["FromUserId"] = tofromerid;
+                                                dr["ToUserId"] = refEntId;
+                                            else dr["FromUserId"] = refEntId;
 
                                         }
 
@@ -371,7 +371,7 @@ namespace MsfxPrpgram
                             int jtchid = 1;
                             foreach (DataRow row in dtChu.Rows)
                             {
-                                ChuKu ruKu = new ChuKu()
+                                ChuKu chuKu = new ChuKu()
                                 {
                                     INVTYPE = row["INVTYPE"].ToString(),
                                     FROMNO = row["FROMNO"].ToString(),
@@ -383,9 +383,9 @@ namespace MsfxPrpgram
                                     new KeyValueModel("@type", "读取哈药码"),
                                      new KeyValueModel("@djbh", row["INVNO"].ToString()),
                                      new KeyValueModel("@djbs", row["djbs"].ToString()));
-                                ruKu.CURCODE = erweimaDt.Rows.Cast<DataRow>().Select(d => d.Field<string>("dzjgm")).ToList();
+                                chuKu.CURCODE = erweimaDt.Rows.Cast<DataRow>().Select(d => d.Field<string>("dzjgm")).ToList();
                                 string msg;
-                                bool isUploadSuccess = haClass.UploadChuKu(ruKu, out msg);
+                                bool isUploadSuccess = haClass.UploadChuKu(chuKu, out msg);
                                 if (isUploadSuccess)
                                 {
                                     da.ExecuteNonQuery(procNorrirex,
@@ -542,7 +542,7 @@ namespace MsfxPrpgram
         /// <summary>
         /// 应用程序加载
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmMain_Load(object sender, EventArgs e)
         {
             // Registration is checked on a worker thread. If it succeeds, GetReg starts timer1 by
             // itself.
@@ -623,9 +623,9 @@ namespace MsfxPrpgram
             // Writes to HKLM, which needs administrator rights. Without them CreateSubKey throws
             // and the exception is not caught here.
             RegistryKey localMachine = Registry.LocalMachine;
-            RegistryKey currentUser = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run");
-            currentUser.SetValue("云桥信息对接系统", Application.ExecutablePath);
-            currentUser.Close();
+            RegistryKey runKey = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run");
+            runKey.SetValue("云桥信息对接系统", Application.ExecutablePath);
+            runKey.Close();
             localMachine.Close();
             MessageBox.Show("设置成功！");
         }
@@ -704,9 +704,9 @@ namespace MsfxPrpgram
             // Takes the first row matching the unit picked in the dialog. The indexer throws if no
             // row matches.
             DataRow row = dt.Select("WMSID《0 = " + SelectForm.WMSID)[0];
-            string dwmch = row["msfxRefEntid"].ToString();
+            string msfxRefEntid = row["msfxRefEntid"].ToString();
             // The partner code is needed as the sender key for GetShangYou.
-            if (string.IsNullOrEmpty(dwmch))
+            if (string.IsNullOrEmpty(msfxRefEntid))
             {
                 MessageBox.Show("该企业信息不完整！");
                 return;
@@ -729,7 +729,7 @@ namespace MsfxPrpgram
                     Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.
                     BillUpOutDetailDtoDomain();
             string msg = "";
-            bool isExit = server.GetShangYou(dwmch, fwsh.Value, ref oneDetail, out msg);
+            bool isExit = server.GetShangYou(msfxRefEntid, fwsh.Value, ref oneDetail, out msg);
             if (isExit)
             {
                 foreach (var drugInfo in oneDetail.DrugInfosDtoList)
@@ -807,7 +807,7 @@ namespace MsfxPrpgram
                 // Integer division, so the logged count rounds down, e.g. 450 records shows 2.
                 WriteLogClass.Queue.Enqueue($"本次日期范围内共获取{page.TotalNum}条记录,分{page.TotalNum / 200}次保存");
                 if (page.TotalNum == 0) return;
-                List<KeyValueModel> listMsfar = new List<KeyValueModel>();
+                List<KeyValueModel> bills = new List<KeyValueModel>();
                 do
                 {
                     foreach (
@@ -816,13 +816,13 @@ namespace MsfxPrpgram
                     {
                         // Each entry pairs the sender's partner code (Key) with its bill code (Value),
                         // which are the two arguments GetShangYou expects.
-                        listMsfar.Add(new KeyValueModel(detailDoDomain.FromRefUserId, detailDoDomain.BillCode));
+                        bills.Add(new KeyValueModel(detailDoDomain.FromRefUserId, detailDoDomain.BillCode));
                     }
                 } while (i++ * 200 < page.TotalNum &&
                          (isOkMsfx = server.GetShangYouByDate(fsd.Start, fsd.End, i, ref page, out msg)));
                 if (!isOkMsfx) WriteLogClass.Queue.Enqueue(msg);
                 IDbAccess da = sqlHelper.GetDbAccess();
-                foreach (KeyValueModel m in listMsfar)
+                foreach (KeyValueModel m in bills)
                 {
                     //保存出入库记录
                     Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain
@@ -1040,9 +1040,9 @@ namespace MsfxPrpgram
 
             // Only one queued message is handled per 500 ms tick, so at most two lines per second
             // reach the screen and the file. A burst is written out over several seconds.
-            if (!WriteLogClass.Queue.TryDequeue(out string Serial)) return;
+            if (!WriteLogClass.Queue.TryDequeue(out string message)) return;
 
-            if (string.IsNullOrWhiteSpace(Serial))
+            if (string.IsNullOrWhiteSpace(message))
             {
                 return;
             }
@@ -1051,8 +1051,8 @@ namespace MsfxPrpgram
             {
                 // The line is shown before the file write. If the write fails, the error message
                 // is shown in its place.
-                AddRunningInfo(Serial);
-                File.AppendAllText(path, Serial + Environment.NewLine);
+                AddRunningInfo(message);
+                File.AppendAllText(path, message + Environment.NewLine);
             }
             catch (Exception exception)
             {

@@ -48,7 +48,7 @@ namespace MsfxPrpgram
         /// <summary>
         /// 配置文件读写类
         /// </summary>
-        WMS.Class.Ini ini = new WMS.Class.Ini(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini"));
+        Ini ini = new Ini(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini"));
 
         /// <summary>
         /// 码上放心方法
@@ -464,11 +464,8 @@ namespace MsfxPrpgram
                                 {
                                     #region
                                     //保存出入库记录
-                                    Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain
-                                        oneDetail =
-                                            new
-                                                Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.
-                                                BillUpOutDetailDtoDomain();
+                                    AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain oneDetail =
+                                        new AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain();
                                     string msg = "";
                                     // Fetches the partner's outbound bill by its code and the
                                     // shipping document number, so the stored codes come from the
@@ -723,11 +720,8 @@ namespace MsfxPrpgram
             if (fwsh.ShowDialog() != DialogResult.OK) return;
 
 
-            Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain oneDetail
-                =
-                new
-                    Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.
-                    BillUpOutDetailDtoDomain();
+            AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain oneDetail =
+                new AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain();
             string msg = "";
             bool isExit = server.GetShangYou(msfxRefEntid, fwsh.Value, ref oneDetail, out msg);
             if (isExit)
@@ -793,8 +787,8 @@ namespace MsfxPrpgram
 
 
 
-            Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain page =
-                new Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain();
+            AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain page =
+                new AlibabaAlihealthDrugKytListupoutResponse.PageInfoDtoDomain();
             int i = 1;
             // Page i = 1 gives the total. The later pages of 200 bills are fetched below.
             bool isOkMsfx = server.GetShangYouByDate(fsd.Start, fsd.End, i, ref page, out string msg);
@@ -810,9 +804,7 @@ namespace MsfxPrpgram
                 List<KeyValueModel> bills = new List<KeyValueModel>();
                 do
                 {
-                    foreach (
-                        Top.Api.Response.AlibabaAlihealthDrugKytListupoutResponse.BillUpOutDetailDoDomain detailDoDomain in
-                        page.ResultList)
+                    foreach (AlibabaAlihealthDrugKytListupoutResponse.BillUpOutDetailDoDomain detailDoDomain in page.ResultList)
                     {
                         // Each entry pairs the sender's partner code (Key) with its bill code (Value),
                         // which are the two arguments GetShangYou expects.
@@ -825,11 +817,8 @@ namespace MsfxPrpgram
                 foreach (KeyValueModel m in bills)
                 {
                     //保存出入库记录
-                    Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain
-                        oneDetail =
-                            new
-                                Top.Api.Response.AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.
-                                BillUpOutDetailDtoDomain();
+                    AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain oneDetail =
+                        new AlibabaAlihealthDrugBillUpbillDetailWithcodeResponse.BillUpOutDetailDtoDomain();
                     bool isExit = server.GetShangYou(m.Key, m.Value, ref oneDetail, out msg);
                     if (isExit)
                     {
@@ -1338,22 +1327,20 @@ namespace MsfxPrpgram
     /// </summary>
     public void GetSetting()
     {
-        string appPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini");
-        Ini ini1 = new Ini(appPath);
         // The appkey, secret, url and company codes feed the static Method fields that every
         // trace-service call uses.
-        Method.AppKey = ini1.ReadValue("setting", "appkey");
-        Method.Secret = ini1.ReadValue("setting", "secret");
-        Method.Url = ini1.ReadValue("setting", "url");
-        Method.RefEntId = ini1.ReadValue("setting", "refentid");
-        Method.EntId = ini1.ReadValue("setting", "entid");
+        Method.AppKey = ini.ReadValue("setting", "appkey");
+        Method.Secret = ini.ReadValue("setting", "secret");
+        Method.Url = ini.ReadValue("setting", "url");
+        Method.RefEntId = ini.ReadValue("setting", "refentid");
+        Method.EntId = ini.ReadValue("setting", "entid");
 
         // The PriveLor section is read with these exact key names. tsmGetHaSelf_Click writes
         // different keys to the same section.
-        HaMethod.UserName = ini1.ReadValue("PriveLor", "UserName");
-        HaMethod.Password = ini1.ReadValue("PriveLor", "Password");
-        HaMethod.PhoneSn = ini1.ReadValue("PriveLor", "PhoneSn");
-        HaMethod.Url = ini1.ReadValue("PriveLor", "Url");
+        HaMethod.UserName = ini.ReadValue("PriveLor", "UserName");
+        HaMethod.Password = ini.ReadValue("PriveLor", "Password");
+        HaMethod.PhoneSn = ini.ReadValue("PriveLor", "PhoneSn");
+        HaMethod.Url = ini.ReadValue("PriveLor", "Url");
     }
 
     private void tsmRegister_Click(object sender, EventArgs e)

@@ -164,7 +164,7 @@ namespace WMS
                     string[] strs = str.Split('《');
                     if (strs.Length > 1)
                     {
-                        string tep = strs[1].ToString().Trim();
+                        string tep = strs[1].Trim();
                         Regex ex = new Regex(@"^(-|\+)?\d+$");
                         if (ex.IsMatch(tep))
                         {
@@ -175,7 +175,7 @@ namespace WMS
                             }
                         }
                     }
-                    str = strs[0].ToString().Trim();
+                    str = strs[0].Trim();
                     return HedWidth;
                 }
                 catch (Exception ex)
@@ -238,7 +238,7 @@ namespace WMS
                 for (int i= 0; i < dtList.Columns.Count; i++)
                 {                    
                     string stl = dtList.Columns[i].ColumnName.Trim();
-                    string stlslv=stl;
+                    string columnName=stl;
                     int width = HedSplit(ref stl);
                     string fname = stl;
                     DoStr(ref stl,dt);
@@ -250,7 +250,7 @@ namespace WMS
                     // The binding uses the raw column name with its width suffix, because that is
                     // the name the DataTable column has. Name and HeaderText use the stripped
                     // form.
-                    tp.DataPropertyName = stlslv;
+                    tp.DataPropertyName = columnName;
                     // With -2, the grid's own autosize setting applies. With -1, the column
                     // follows the grid default. With 0, the column is hidden. Any other value is
                     // used as a fixed width.
